@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class WatermarkSetup : MonoBehaviour
+{
+    void Start()
+    {
+        GetComponent<SpriteRenderer>().sprite = GameSpriteProvider.GetWatermark();
+        Destroy(this);
+    }
+}

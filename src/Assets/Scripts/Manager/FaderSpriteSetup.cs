@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FaderSpriteSetup : MonoBehaviour {
+
+	private void Awake() {
+
+		GetComponent<Image>().sprite = GameSpriteProvider.GetPlane();
+
+		Destroy(this);
+	}
+}
