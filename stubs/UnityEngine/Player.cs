@@ -37,8 +37,8 @@ namespace UnityEngine
                 case "wait" when theTimed && theWords.Length == 2:
                     Advance(theSeconds);
                     return;
-                case "hold" when theTimed && theWords.Length == 3:
-                    Input.Hold(theWords[2].Split('+'));
+                case "hold" when theTimed && theWords.Length > 2:
+                    Input.Hold(string.Join(" ", theWords[2..]).Split('+'));
                     Advance(theSeconds);
                     Input.Release();
                     return;
