@@ -1,6 +1,4 @@
-using System;
 using System.IO;
-using UnityEngine;
 using Xunit;
 
 // Scoring through the ScoreManager of a scene built in this process, its records in a home of its own.
@@ -13,9 +11,8 @@ public class ScoreTests : IClassFixture<ScoreTests.Scene>
 
         public Scene()
         {
-            Environment.SetEnvironmentVariable("HOME", itsHome);
-            itsScore = GameScene.Build().transform.Find("GameMaster").GetComponent<ScoreManager>();
-            Player.Command("wait 4");
+            itsScore = Game.Build(itsHome).transform.Find("GameMaster").GetComponent<ScoreManager>();
+            Game.Play("wait 4");
         }
     }
 
@@ -27,7 +24,7 @@ public class ScoreTests : IClassFixture<ScoreTests.Scene>
         itsScene.itsScore.GameStart();
     }
 
-    private static void Frame() => Player.Command("wait 0.0167");
+    private static void Frame() => Game.Play("wait 0.02");
 
     [Fact]
     public void KillsInOneFrameEarnTheSimultaneousBonus()
@@ -66,7 +63,7 @@ public class ScoreTests : IClassFixture<ScoreTests.Scene>
         Frame();
         itsScene.itsScore.GameOver();
         Assert.Equal(16000, itsScene.itsScore.RefScore());
-        byte[] theRecord = File.ReadAllBytes(Path.Combine(itsScene.itsHome, "Documents", "fenrilix", "Kyklops", "HighScore.dat"));
+        byte[] theRecord = File.ReadAllBytes(Game.RecordPath(itsScene.itsHome));
         Assert.Equal(18, theRecord.Length);
         Assert.Equal(16000, BitArreyUtil.GetInt(theRecord, 0, 14));
     }
