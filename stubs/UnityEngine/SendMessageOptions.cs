@@ -1,5 +1,5 @@
 // Stand-in for Unity's SendMessageOptions, written for this project (not Unity's code).
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's SpriteMeshType, written for this project (not Unity's code).
 namespace UnityEngine
 {
-    public enum SpriteMeshType { FullRect, Tight }
+    public enum SpriteMeshType { FullRect }
 }
