@@ -34,7 +34,7 @@ namespace UnityEngine
             GameObject theCopy = Copy(theSource, theMap);
             foreach (KeyValuePair<Object, Object> thePair in theMap)
             {
-                if (thePair.Key is Component theComponent) CopyFields(theComponent, (Component)thePair.Value, theMap);
+                if (thePair.Key is Component theComponent && !(theComponent is Transform)) CopyFields(theComponent, (Component)thePair.Value, theMap);
             }
             theCopy.transform.SetParentLocal(theParent);
             if (theCopy.activeInHierarchy) theCopy.Activate();

@@ -59,6 +59,17 @@ public class RoundTests
     }
 
     [Fact]
+    public void WalkerAndBomberReleaseBombsOfTheirOwn()
+    {
+        Transform theBombs = Game.Build(Game.NewHome()).transform.Find("GameField").Find("Bombs");
+
+        string[] theNames = Enumerable.Range(0, theBombs.childCount).Select(i => theBombs.GetChild(i).gameObject.name).ToArray();
+        EnemyBomb[] theSensors = Enumerable.Range(0, theBombs.childCount).Select(i => theBombs.GetChild(i).GetComponentInChildren<EnemyBomb>()).ToArray();
+        Assert.Equal(new[] { "Drop01", "Drop02", "Drop03", "Drop04", "Drop05", "Grenade01", "Grenade02", "Grenade03" }, theNames.OrderBy(theName => theName));
+        Assert.Equal(8, theSensors.Distinct().Count());
+    }
+
+    [Fact]
     public void EachBombThatReachesTheTurretCostsAPoint()
     {
         string theOutput = Game.Run(Game.NewHome(), Commands("wait 15", "show"));
