@@ -172,8 +172,8 @@ namespace UnityEngine
             if (theObject is GameObject theGameObject)
             {
                 if (theGameObject.activeInHierarchy) theGameObject.Deactivate();
-                theGameObject.transform.SetParentLocal(null);
                 Forget(theGameObject);
+                theGameObject.transform.SetParentLocal(null);
             }
             else if (theObject is Component theComponent)
             {
