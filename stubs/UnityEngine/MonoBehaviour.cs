@@ -2,13 +2,14 @@
 // Awake, Start, Update, LateUpdate and OnDisable found by name, and coroutines.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        private static readonly Dictionary<(System.Type, string), MethodInfo> itsMethods = new Dictionary<(System.Type, string), MethodInfo>();
+        private static readonly Dictionary<(System.Type, string, bool), MethodInfo> itsMethods = new Dictionary<(System.Type, string, bool), MethodInfo>();
 
         internal bool itsAwake;
         internal bool itsStarted;
@@ -42,18 +43,20 @@ namespace UnityEngine
         // Calls a method without parameters, of any access, when the script has one.
         internal object Call(string theMethodName)
         {
-            MethodInfo theMethod = Method(GetType(), theMethodName);
+            MethodInfo theMethod = Method(GetType(), theMethodName, false);
             return theMethod == null ? null : Player.Invoke(this, theMethod, null);
         }
 
-        private static MethodInfo Method(System.Type theType, string theName)
+        // The script's method of that name, of any access, with no parameter or, when a value is given, one.
+        internal static MethodInfo Method(System.Type theType, string theName, bool theHasValue)
         {
-            if (itsMethods.TryGetValue((theType, theName), out MethodInfo theMethod)) return theMethod;
+            if (itsMethods.TryGetValue((theType, theName, theHasValue), out MethodInfo theMethod)) return theMethod;
             for (System.Type theClass = theType; theMethod == null && theClass != typeof(MonoBehaviour); theClass = theClass.BaseType)
             {
-                theMethod = theClass.GetMethod(theName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+                theMethod = theClass.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(theM => theM.Name == theName && theM.GetParameters().Length <= (theHasValue ? 1 : 0));
             }
-            return itsMethods[(theType, theName)] = theMethod;
+            return itsMethods[(theType, theName, theHasValue)] = theMethod;
         }
     }
 }

@@ -134,15 +134,8 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour theReceiver in theReceivers.OfType<MonoBehaviour>())
             {
-                for (Type theType = theReceiver.GetType(); theType != typeof(MonoBehaviour); theType = theType.BaseType)
-                {
-                    MethodInfo theMethod = theType.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(theM => theM.Name == theMethodName && theM.GetParameters().Length <= (theHasValue ? 1 : 0));
-                    if (theMethod == null) continue;
-                    object[] theArguments = theMethod.GetParameters().Length == 1 ? new[] { theValue } : null;
-                    Invoke(theReceiver, theMethod, theArguments);
-                    break;
-                }
+                MethodInfo theMethod = MonoBehaviour.Method(theReceiver.GetType(), theMethodName, theHasValue);
+                if (theMethod != null) Invoke(theReceiver, theMethod, theMethod.GetParameters().Length == 1 ? new[] { theValue } : null);
             }
         }
 
