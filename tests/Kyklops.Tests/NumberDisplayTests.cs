@@ -58,4 +58,17 @@ public class NumberDisplayTests
         theDisplay.ResetValue();
         Assert.Equal("     ", Shown(theImages));
     }
+
+    [Fact]
+    public void SameValueSetInTheBlankOfABlinkIsShownAgain()
+    {
+        (NumberDisplay theDisplay, Image[] theImages) = Display(false);
+
+        theDisplay.SetValue(42);
+        theDisplay.Blink(3);
+        Game.Play("wait 0.4");
+        Assert.Equal("     ", Shown(theImages));
+        theDisplay.SetValue(42);
+        Assert.Equal("24   ", Shown(theImages));
+    }
 }

@@ -75,6 +75,8 @@ public class NumberDisplay : MonoBehaviour
         {
             this.itsBlinkCount = 0;
             this.StopCoroutine("BlinkSequence");     // 点滅処理を停止して、これから値の表示を行う
+            this.SetSprites();                       // 空白表示中に止めた場合に備えて元の値を表示しなおす
+            this.TransferSprites();
         }
         if(theValue!=this.itsValue || this.itsPhase != enumNumberDisplayPhase.NUMBER)    // 表示値の変更がなければ再更新はしない
 		{
