@@ -1,3 +1,5 @@
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class OpeningTests
@@ -12,5 +14,22 @@ public class OpeningTests
         foreach (string theBall in new[] { "Note", "Help", "Quit", "Start", "Prefs", "Audio", "WinSize" })
             Assert.Contains($"Scene/Menu/MainMenu/MenuBall{theBall} mesh", theOutput);
         Assert.EndsWith("cursor CursorHand", theOutput.TrimEnd());
+    }
+
+    [Fact]
+    public void FaderOfALaterSceneThatSetsNoStartActionStaysClosed()
+    {
+        GameObject theScene = Game.Build(Game.NewHome());
+        Assert.Contains(" sound Opening", Game.Play("wait 2"));
+        Object.Destroy(theScene);
+        var theFader = new GameObject("Fader");
+        theFader.SetActive(false);
+        Image theImage = theFader.AddComponent<Image>();
+        theFader.AddComponent<GlobalFader>();
+        theFader.SetActive(true);
+
+        Assert.DoesNotContain(" sound Opening", Game.Play("wait 2"));
+        Assert.True(theImage.enabled);
+        Object.Destroy(theFader);
     }
 }

@@ -83,11 +83,13 @@ public class GlobalFader : MonoBehaviour
         if (itsOpenSignal != null)
         {
             itsOpenSignal();
+            itsOpenSignal = null;       // 次のシーンに持ち越さない
         }
         
         if (0f <= itsStartFadeInTime)
         {
             itsFadeSpeed = 1f / Mathf.Clamp(itsStartFadeInTime, 0.1f, 10f);
+            itsStartFadeInTime = -1f;   // 次のシーンに持ち越さない
             itsPhase = enumFaderPhase.FADEIN;
             itsInstance.StartCoroutine(itsInstance.FadeInSequence());
         }
