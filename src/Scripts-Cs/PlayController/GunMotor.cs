@@ -69,7 +69,7 @@ public class GunMotor : MonoBehaviour {
                     switch (theButtonStatus) {
                         case 1:
                             float theAngleR = itsBodyEuler.z;
-                            if (theAngleR > -100.0f) {
+                            if (theAngleR > -92.0f) {
                                 theAngleR = Mathf.Max(theAngleR - itsMoveSpeed * Time.deltaTime, -92.0f);
                                 itsBodyEuler.z = theAngleR;
                                 itsBodyTransform.localEulerAngles = itsBodyEuler;
@@ -78,7 +78,7 @@ public class GunMotor : MonoBehaviour {
                             break;
                         case 2:
                             float theAngleL = itsBodyEuler.z;
-                            if (theAngleL < 100.0f) {
+                            if (theAngleL < 92.0f) {
                                 theAngleL = Mathf.Min(theAngleL + itsMoveSpeed * Time.deltaTime, 92.0f);
                                 itsBodyEuler.z = theAngleL;
                                 itsBodyTransform.localEulerAngles = itsBodyEuler;

@@ -31,7 +31,7 @@ public class EnemyDropController : MonoBehaviour
 				{
 					itsPosition.y = itsPosition.y - itsEnterSpeed * Time.deltaTime;
 					itsTransform.position = itsPosition;
-					itsEnterSpeed += itsMoveSpeed + 0.7f;
+					itsEnterSpeed += itsMoveSpeed * 0.7f * Time.deltaTime;
 					if (itsMoveSpeed < itsEnterSpeed) {
 						itsPhase = enumDropPhase.MOVE;
 					}

@@ -25,6 +25,7 @@ public class TextColorFader : MonoBehaviour
         this.itsColor.a = 0;
         this.itsText.color = this.itsColor;
         this.itsText.enabled = true;
+        this.StopCoroutine("FadeOutSequence");
         this.StartCoroutine("FadeInSequence");
     }
 
@@ -55,6 +56,7 @@ public class TextColorFader : MonoBehaviour
         this.itsDoneSignal = theDoneSignal;
         this.itsColor.a = 1f;
         this.itsText.color = this.itsColor;
+        this.StopCoroutine("FadeInSequence");
         this.StartCoroutine("FadeOutSequence");
     }
 

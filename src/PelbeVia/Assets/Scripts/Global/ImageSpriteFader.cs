@@ -27,6 +27,7 @@ public class ImageSpriteFader : MonoBehaviour
         itsImage.color = itsColor;
         itsImage.enabled = true;
 
+        StopCoroutine("FadeOutSequence");
         StartCoroutine("FadeInSequence");
     }
 
@@ -67,6 +68,7 @@ public class ImageSpriteFader : MonoBehaviour
         itsColor.a = 1f;
         itsImage.color = itsColor;
 
+        StopCoroutine("FadeInSequence");
         StartCoroutine("FadeOutSequence");
     }
 
