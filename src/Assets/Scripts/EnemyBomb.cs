@@ -4,11 +4,6 @@ using UnityEngine;
 
 public class EnemyBomb : MonoBehaviour
 {
-
-    //  mouter pubric
-
-    //  mouter private
-
     [SerializeField]
     private float itsSensorRange = 3.0f;
     [SerializeField]
@@ -80,21 +75,21 @@ public class EnemyBomb : MonoBehaviour
 
     private IEnumerator BombSequence()
     {
-        bool theI = true;
+        bool theActiveFlag = true;
         AudioClipPlayer.PlayBomb(itsAudioLevel);
         for (int i = 0; i < itsChildCount; i++)
         {
             itsChildObject[i].SetActive(true);
         }
-        while (theI)
+        while (theActiveFlag)
         {
             yield return new WaitForSeconds(1f);
-            theI = false;
+            theActiveFlag = false;
             for (int j = itsChildCount - 1; 0 <= j; j--)
             {
                 if (itsChildObject[j].activeSelf)
                 {
-                    theI = true;
+                    theActiveFlag = true;
                     break;
                 }
             }

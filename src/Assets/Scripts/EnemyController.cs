@@ -4,10 +4,6 @@ using UnityEngine;
 
 public class EnemyController : MonoBehaviour
 {
-    //  mouter pubric
-
-    //  mouter private
-
     private Transform itsTransform;
 
     [SerializeField]
@@ -45,8 +41,8 @@ public class EnemyController : MonoBehaviour
     {
         if (itsWithdrawFlag)
         {
-            Vector3 theP = itsTransform.position;
-            if (57f + itsMarginY < theP.y || 48f + itsMarginX < Mathf.Abs(theP.x))
+            Vector3 thePosition = itsTransform.position;
+            if (57f + itsMarginY < thePosition.y || 48f + itsMarginX < Mathf.Abs(thePosition.x))
             {
                 itsWithdrawFlag = false;
                 BroadcastMessage("Standby");

@@ -4,11 +4,6 @@ using UnityEngine;
 
 public class EnemyExplosion : MonoBehaviour
 {
-
-    //	mouter pubric
-
-    //	mouter private
-
     [SerializeField]
     private float itsAudioLevel;
 
@@ -47,23 +42,23 @@ public class EnemyExplosion : MonoBehaviour
 
     private IEnumerator DestroySequence()
     {
-        bool theI = true;
+        bool theActiveFlag = true;
         AudioClipPlayer.PlayExplosion(itsAudioLevel);
         //	production on
         for (int i = 0; i < itsChildCount; i++)
         {
             itsChildObject[i].SetActive(true);
         }
-        while (theI)
+        while (theActiveFlag)
         {
             yield return new WaitForSeconds(1.0f);  //  time to explosion
             //	check production finished ?
-            theI = false;
+            theActiveFlag = false;
             for (int j = itsChildCount - 1; 0 <= j; j--)
             {
                 if (itsChildObject[j].activeSelf)
                 {
-                    theI = true;
+                    theActiveFlag = true;
                     break;
                 }
             }

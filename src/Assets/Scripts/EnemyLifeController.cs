@@ -2,11 +2,7 @@ using System;
 using UnityEngine;
 
 public class EnemyLifeController : MonoBehaviour
-{ 
-    //	mouter pubric
-
-    //	mouter private
-
+{
     [SerializeField]
     private float itsMaxLife = 1;
     [SerializeField]

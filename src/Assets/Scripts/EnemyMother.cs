@@ -4,13 +4,8 @@ using UnityEngine;
 
 public class EnemyMother : MonoBehaviour
 {
-
-    //  mouter pubric
-
-    //	mouter private
-
     [SerializeField]
-    private UnityEngine.GameObject[] itsEnemyObject;
+    private GameObject[] itsEnemyObject;
     [SerializeField]
     private FieldFrameSensor[] itsFieldSensor = new FieldFrameSensor[5];
 

@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class EnemyTorpedoController : MonoBehaviour
 {
-
-    //  mouter pubric
-
-    //  mouter private
-
     private Transform itsTransform;
 
     private enum enumTorpedoPhase
@@ -73,10 +68,10 @@ public class EnemyTorpedoController : MonoBehaviour
 
                 break;
             case enumTorpedoPhase.DAMAGE:
-                Vector3 theDami = itsTransform.localEulerAngles;
-                theDami.z = (theDami.z - 180f) *
+                Vector3 theDamageEuler = itsTransform.localEulerAngles;
+                theDamageEuler.z = (theDamageEuler.z - 180f) *
                     Mathf.Pow(0.5f, Time.deltaTime) + 180f;
-                itsTransform.localEulerAngles = theDami;
+                itsTransform.localEulerAngles = theDamageEuler;
 
                 itsPosition += itsTransform.up * itsMoveSpeed * Time.deltaTime;
                 itsTransform.position = itsPosition;
@@ -91,15 +86,15 @@ public class EnemyTorpedoController : MonoBehaviour
     private void MoveSortiePosition(int theBeamPosition)
     {
         //  choose random x position from the table
-        (float, float) theMM = itsSortieTable[theBeamPosition];
-        float theMj = theMM.Item1;
-        float theMm = theMM.Item2;
+        (float, float) thePositionRange = itsSortieTable[theBeamPosition];
+        float theMinRange = thePositionRange.Item1;
+        float theMaxRange = thePositionRange.Item2;
         if (theBeamPosition == 2 && Random.value < 0.5f)
         {
-            theMj *= -1f;
-            theMm *= -1f;
+            theMinRange *= -1f;
+            theMaxRange *= -1f;
         }
-        itsSortiePoint.x = Random.Range(theMj, theMm);
+        itsSortiePoint.x = Random.Range(theMinRange, theMaxRange);
         //  put torpedo on sortie position
         itsTransform.position = itsSortiePoint;
     }

@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class EnemyTripletController : MonoBehaviour
 {
-
-    //  mouter pubric
-
-    //  mouter private
-
     private Transform itsTransform;
 
     private enum enumTripletPhase
@@ -64,10 +59,10 @@ public class EnemyTripletController : MonoBehaviour
     private void MoveSortiePosition(int theBeamPosition)
     {
         //  choose random x position from the table
-        (float, float) theMM = itsSortieTable[theBeamPosition];
-        float theMj = theMM.Item1;
-        float theMm = theMM.Item2;
-        itsSortiePoint.x = Random.Range(theMj, theMm);
+        (float, float) thePositionRange = itsSortieTable[theBeamPosition];
+        float theMinRange = thePositionRange.Item1;
+        float theMaxRange = thePositionRange.Item2;
+        itsSortiePoint.x = Random.Range(theMinRange, theMaxRange);
         //  put enemy on sortie position
         itsTransform.position = itsSortiePoint;
     }

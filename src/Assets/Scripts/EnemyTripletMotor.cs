@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class EnemyTripletMotor : MonoBehaviour
 {
-
-    //  mouter pubric
-
-    //  mouter private
-
     private Transform itsTransform;
     private Vector3 itsRotateSpeed = new Vector3(0, 0, 360);
     private bool itsActiveFlag;

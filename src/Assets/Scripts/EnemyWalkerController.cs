@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class EnemyWalkerController : MonoBehaviour
 {
-
-    //  mouter pubric
-
-    //  mouter private
-
     private Transform itsTransform;
     private EnemyController itsEnemyController;
 
@@ -143,33 +138,33 @@ public class EnemyWalkerController : MonoBehaviour
     private void MoveSortiePosition(int theBeamPosition)
     {
         //  choose random x position from the table
-        (float, float) theMM = itsSortieTable[theBeamPosition];
-        float theMj = theMM.Item1;
-        float theMm = theMM.Item2;
+        (float, float) thePositionRange = itsSortieTable[theBeamPosition];
+        float theMinRange = thePositionRange.Item1;
+        float theMaxRange = thePositionRange.Item2;
         if (theBeamPosition == 2 && Random.value < 0.5f)
         {
-            theMj *= -1f;
-            theMm *= -1f;
+            theMinRange *= -1f;
+            theMaxRange *= -1f;
         }
-        itsSortiePoint.x = Random.Range(theMj, theMm);
+        itsSortiePoint.x = Random.Range(theMinRange, theMaxRange);
         //  put enemy on sortie position
         itsTransform.position = itsSortiePoint;
     }
 
     private bool BombTest()
     {
-        bool theI = false;
+        bool theOKFlag = false;
         switch (itsPhase)
         {
             case enumWalkerPhase.MOVEL:
             case enumWalkerPhase.MOVER:
             case enumWalkerPhase.STOP:
-                theI = true;
+                theOKFlag = true;
                 break;
             default:
                 break;
         }
-        return theI;
+        return theOKFlag;
     }
 
     //  message from EnemyController

@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class FieldFrameSensor : MonoBehaviour
 {
-    //  mouter pubric
-
-    //  mouter private
-
     private int itsId;
     private Action<int> itsSensorSignal;
 
@@ -19,7 +15,7 @@ public class FieldFrameSensor : MonoBehaviour
     }
     //	function public
 
-    private void BeamHit(float theHtCount)
+    private void BeamHit(float theHitCount)
     {
     }
 

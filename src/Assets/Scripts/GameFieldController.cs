@@ -8,12 +8,12 @@ using System;
 public class GameFieldController : MonoBehaviour {
 
     void Start() {
-        var canvasTransform = transform;
+        Transform theOwnTransform = transform;
 
-        itsGun = canvasTransform.Find("Kyklops").Find("GunCore").GetComponent<GunController>();
-        itsEnemyMother = canvasTransform.Find("Enemies").GetComponent<EnemyMother>();
+        itsGun = theOwnTransform.Find("Kyklops").Find("GunCore").GetComponent<GunController>();
+        itsEnemyMother = theOwnTransform.Find("Enemies").GetComponent<EnemyMother>();
         itsEnemyMother.SetDelegate(GameOver);
-		itsClickGuard = canvasTransform.Find("ClickGuard").gameObject;
+		itsClickGuard = theOwnTransform.Find("ClickGuard").gameObject;
     }
 
     public void OpenField(Action theDoneSignal) {
