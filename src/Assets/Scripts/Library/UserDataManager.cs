@@ -14,19 +14,19 @@ public class UserDataManager : MonoBehaviour
     void Awake()
     {
         // 適切なフォルダを見つける
-        string itsUserDirectory = Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);   // Win:ドキュメント Mac:ホーム
+        string theUserDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);   // Win:ドキュメント Mac:ホーム
         bool theMacOsFlag =  ((Application.platform == RuntimePlatform.OSXEditor) || (Application.platform == RuntimePlatform.OSXPlayer));   // ファイル移動判別用（1.2.8 2020/04/28）
         string theSaveDirectory;       // ファイル書き込みに送るフォルダ
         if(theMacOsFlag==true)
         { 
             // 移動先を計算してディレクトリが有効か調べる
-            string theCopyDirectory = Path.Combine(itsUserDirectory, "Documents");
-            theSaveDirectory = (Directory.Exists(theCopyDirectory))?(theCopyDirectory):(itsUserDirectory);      // ドキュメントフォルダが存在しなければホームフォルダに入れる
+            string theCopyDirectory = Path.Combine(theUserDirectory, "Documents");
+            theSaveDirectory = (Directory.Exists(theCopyDirectory))?(theCopyDirectory):(theUserDirectory);      // ドキュメントフォルダが存在しなければホームフォルダに入れる
         }
         else 
         { 
             // Mac以外のプラットフォームではそのまま保存
-            theSaveDirectory = itsUserDirectory;
+            theSaveDirectory = theUserDirectory;
         }
         itsFolderPath = Path.Combine(Path.Combine(theSaveDirectory, "fenrilix"),itsFolderName);
         if(Directory.Exists(itsFolderPath)==false)
@@ -54,7 +54,7 @@ public class UserDataManager : MonoBehaviour
                 if(File.Exists(itsFilePath)==false)    // 既にデータがあるかチェック
                 {
                     // 元ファイル有無をチェック
-                    string theCopyFilePath = Path.Combine(Path.Combine(Path.Combine(itsUserDirectory,"fenrilix"),itsFolderName),itsFileName);
+                    string theCopyFilePath = Path.Combine(Path.Combine(Path.Combine(theUserDirectory,"fenrilix"),itsFolderName),itsFileName);
                     if(File.Exists(theCopyFilePath)==true)
                     { 
                         // データを引っ越して以降、使い続ける

@@ -44,10 +44,10 @@ public class GlobalFader : MonoBehaviour
         itsImage = GetComponent<UnityEngine.UI.Image>();
         itsCollider = GetComponent<BoxCollider2D>();
         
-        Color itsColor = itsImage.color;
-        itsDefaultColor = itsColor;
-        itsColor.a = 1f;
-        itsImage.color = itsColor;
+        Color theColor = itsImage.color;
+        itsDefaultColor = theColor;
+        theColor.a = 1f;
+        itsImage.color = theColor;
         itsImage.enabled = true;
 
         if(itsCollider)

@@ -115,10 +115,10 @@ public class HighScoreTable
         }
         else
         {
-            int     itsCount = theByteArrey.Length * 8 / theUnitLength;
+            int     theCount = theByteArrey.Length * 8 / theUnitLength;
             for (int i = 0; i < itsLength; i++)
             {
-                if (i < itsCount)
+                if (i < theCount)
                 {
                     itsTable[i] = BitArreyUtil.GetInt(theByteArrey, i * theUnitLength, theUnitLength);
 
@@ -142,14 +142,14 @@ public class HighScoreTable
     /// <returns>ByteArrey</returns>
     public byte[] MakeByteArrey(int theUnitLength)
     {
-        int itsLength = (this.itsLength * theUnitLength + 7) / 8;
-        byte[] itsByteArrey = new byte[itsLength];
+        int theLength = (itsLength * theUnitLength + 7) / 8;
+        byte[] theByteArrey = new byte[theLength];
 
-        for (int i = 0; i < this.itsLength; i++)
+        for (int i = 0; i < itsLength; i++)
         {
-            BitArreyUtil.SetInt(itsByteArrey, i * theUnitLength, theUnitLength, itsTable[i]);
+            BitArreyUtil.SetInt(theByteArrey, i * theUnitLength, theUnitLength, itsTable[i]);
         }
 
-        return itsByteArrey;
+        return theByteArrey;
     }
 }

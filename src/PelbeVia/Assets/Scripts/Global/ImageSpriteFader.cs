@@ -34,14 +34,14 @@ public class ImageSpriteFader : MonoBehaviour
 // フェードインシーケンス
     IEnumerator FadeInSequence()
     {
-        float itsAlpha = 0f;
+        float theAlpha = 0f;
 
-        while (itsAlpha < 1f)
+        while (theAlpha < 1f)
         {
-            itsAlpha += Time.deltaTime / itsFadeTime;
-            if (itsAlpha < 1f)
+            theAlpha += Time.deltaTime / itsFadeTime;
+            if (theAlpha < 1f)
             {
-                itsColor.a = itsAlpha;
+                itsColor.a = theAlpha;
                 itsImage.color = itsColor;
             }
             else
@@ -75,14 +75,14 @@ public class ImageSpriteFader : MonoBehaviour
 // フェードアウトシーケンス
     IEnumerator FadeOutSequence()
     {
-        float itsAlpha = 1f;
+        float theAlpha = 1f;
 
-        while (0f < itsAlpha)
+        while (0f < theAlpha)
         {
-            itsAlpha -= Time.deltaTime / itsFadeTime;
-            if (0f < itsAlpha)
+            theAlpha -= Time.deltaTime / itsFadeTime;
+            if (0f < theAlpha)
             {
-                itsColor.a = itsAlpha;
+                itsColor.a = theAlpha;
                 itsImage.color = itsColor;
             }
             else

@@ -77,57 +77,57 @@ public class MouseClickDispatcher : MonoBehaviour
     {
         if (isActive)
         {
-            MouseClickReceiver      itsReceiver = null;
+            MouseClickReceiver      theReceiver = null;
 
-            Vector3 itsMousePos = Input.mousePosition;
-            Vector2 itsMousePos2 = itsCamera.ScreenToViewportPoint(itsMousePos);
+            Vector3 theMousePosition = Input.mousePosition;
+            Vector2 theViewportPosition = itsCamera.ScreenToViewportPoint(theMousePosition);
 
             // カメラの内外チェック
-            if (itsUnitRect.Contains(itsMousePos2))
+            if (itsUnitRect.Contains(theViewportPosition))
             {
-                RaycastHit2D    its2DHit;
+                RaycastHit2D    the2DHit;
                  
                 // 2Dオブジェクトの衝突判定
-                its2DHit = Physics2D.Raycast(itsCamera2D.ScreenToWorldPoint(Input.mousePosition), itsZeroVector);
-                if (its2DHit.collider)
+                the2DHit = Physics2D.Raycast(itsCamera2D.ScreenToWorldPoint(Input.mousePosition), itsZeroVector);
+                if (the2DHit.collider)
                 {
-                    itsReceiver = its2DHit.collider.GetComponent<MouseClickReceiver>();
+                    theReceiver = the2DHit.collider.GetComponent<MouseClickReceiver>();
                 }
                 else
                 {
                     // 3D
-                    Vector3         itsMousePosition = itsCamera3D.ScreenToWorldPoint(Input.mousePosition);
-                    RaycastHit      its3DHit;
-                    if (is3dEnable && Physics.Raycast(itsMousePosition, itsCamera3D.transform.forward, out its3DHit, 30.0f))
+                    Vector3         theWorldPosition = itsCamera3D.ScreenToWorldPoint(Input.mousePosition);
+                    RaycastHit      the3DHit;
+                    if (is3dEnable && Physics.Raycast(theWorldPosition, itsCamera3D.transform.forward, out the3DHit, 30.0f))
                     {
-                        if (its3DHit.collider)
+                        if (the3DHit.collider)
                         {
-                            itsReceiver = its3DHit.collider.GetComponent<MouseClickReceiver>();
+                            theReceiver = the3DHit.collider.GetComponent<MouseClickReceiver>();
                         }
                         else
                         {
-                            itsReceiver = null;
+                            theReceiver = null;
                         }
                     }
                     else
                     {
-                        itsReceiver = null;
+                        theReceiver = null;
                     }
                 }
             }
             else
             {
-                itsReceiver = null;
+                theReceiver = null;
             }
 
-            if (itsReceiver)
+            if (theReceiver)
             {
                 if (itsCurrentReceiver)
                 {
-                    if (itsReceiver != itsCurrentReceiver)
+                    if (theReceiver != itsCurrentReceiver)
                     {
                         itsCurrentReceiver.MouseOut();
-                        itsCurrentReceiver = itsReceiver;
+                        itsCurrentReceiver = theReceiver;
                         SetTargetType(itsCurrentReceiver.MouseIn());
                         itsStayFlag = false;
                     }
@@ -138,42 +138,42 @@ public class MouseClickDispatcher : MonoBehaviour
                 }
                 else
                 {
-                    itsCurrentReceiver = itsReceiver;
+                    itsCurrentReceiver = theReceiver;
                     SetTargetType(itsCurrentReceiver.MouseIn());
                     itsStayFlag = false;
                 }
 
-                int itsButton;
+                int theButton;
                 if (Input.GetMouseButtonDown(0))
                 {
-                    itsButton = 0;
+                    theButton = 0;
                 }
                 else if (Input.GetMouseButtonDown(1))
                 {
-                    itsButton = 1;
+                    theButton = 1;
                 }
                 else
                 {
-                    itsButton = -1;
+                    theButton = -1;
                 }
 
-                if (0 <= itsButton)
+                if (0 <= theButton)
                 {
-                    float       itsTime = Time.time;
-                    if ((itsTime < itsMouseTime + 0.5f) && (itsStayFlag))
+                    float       theTime = Time.time;
+                    if ((theTime < itsMouseTime + 0.5f) && (itsStayFlag))
                     {
-                        if ((itsMousePos - itsMousePosition).magnitude < 3f)
+                        if ((theMousePosition - itsMousePosition).magnitude < 3f)
                         {
-                            itsButton += 10;
+                            theButton += 10;
                         }
                     }
 
-                    itsReceiver.MouseButton(itsButton);
-                    itsMousePosition = itsMousePos;
-                    itsMouseTime = itsTime;
+                    theReceiver.MouseButton(theButton);
+                    itsMousePosition = theMousePosition;
+                    itsMouseTime = theTime;
                     itsStayFlag = true;
-                    itsHoldButton = itsButton;
-                    itsHoldReceiver = itsReceiver;
+                    itsHoldButton = theButton;
+                    itsHoldReceiver = theReceiver;
                 }
                 else if (0 <= itsHoldButton)
                 {
