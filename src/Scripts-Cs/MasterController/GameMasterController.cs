@@ -60,7 +60,7 @@ public class GameMasterController : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
         // Titleメニュー表示
         itsRecordDisplay.ShowRecord(true);
-        itsMenuSetIndex = 0;
+        itsMenuSetIndex = (int)MenuSetType.MainMenu;
         itsMenu.ShowMenu(itsMenuSetIndex);
         GetComponent<MouseClickDispatcher>().SetActive(true);
     }
@@ -120,7 +120,7 @@ public class GameMasterController : MonoBehaviour {
             case 12:        // Help（3ページ目）
             case 13:        // Help（4ページ目）
                 itsHelp.SetPage(theMenuIndex % 10);
-                itsMenuSetIndex = 1;
+                itsMenuSetIndex = (int)MenuSetType.HelpMenu;
                 itsMenu.ShowMenu(itsMenuSetIndex);      // Helpメニュー表示
                 break;
             case 19:        // Help（ページ戻る）
@@ -130,7 +130,7 @@ public class GameMasterController : MonoBehaviour {
             case 20:        // story note1
             case 21:        // story note2
                 itsStoryNote.SetPage(theMenuIndex % 10);
-                itsMenuSetIndex = 2;
+                itsMenuSetIndex = (int)MenuSetType.StoryMenu;
                 itsMenu.ShowMenu(itsMenuSetIndex);      // story noteメニュー表示
                 break;
             case 29:        // story note（戻る）
@@ -144,7 +144,7 @@ public class GameMasterController : MonoBehaviour {
             case 34:        // fullWindow
             case 35:        // fullScreen
                 itsWinSizeSetting.ChangeWinSize(theMenuIndex % 10);
-                itsMenuSetIndex = 3;
+                itsMenuSetIndex = (int)MenuSetType.WinSizeMenu;
                 itsMenu.ShowMenu(itsMenuSetIndex);
                 break;
             case 39:        // Win Size戻る
@@ -156,7 +156,7 @@ public class GameMasterController : MonoBehaviour {
             case 42:        // none
                 itsOtherSetting.SetSpeech(theMenuIndex == 42
                     ? -1 : theMenuIndex - 40);
-                itsMenuSetIndex = 4;
+                itsMenuSetIndex = (int)MenuSetType.PrefsMenu;
                 itsMenu.ShowMenu(itsMenuSetIndex);
                 break;
             case 49:        // その他設定戻る
@@ -208,7 +208,7 @@ public class GameMasterController : MonoBehaviour {
         // 砲台移動終了待ち
         yield return new WaitWhile(() => { return !itsGameOverFlag; });
         itsRecordDisplay.ShowRecord(true);
-        itsMenuSetIndex = 0;
+        itsMenuSetIndex = (int)MenuSetType.MainMenu;
         itsMenu.ShowMenu(itsMenuSetIndex);      // Titleメニュー表示
         itsTitle.ShowTitle();
     }
@@ -217,7 +217,7 @@ public class GameMasterController : MonoBehaviour {
     private IEnumerator ReturnSequence () {
         yield return new WaitForSeconds(0.2f);
         itsRecordDisplay.ShowRecord(false);
-        itsMenuSetIndex = 0;
+        itsMenuSetIndex = (int)MenuSetType.MainMenu;
         itsMenu.ShowMenu(itsMenuSetIndex);      // Titleメニュー表示
         itsTitle.ShowTitle();
     }
@@ -233,7 +233,7 @@ public class GameMasterController : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
         itsHelp.SetActive(true);
         yield return null;
-        itsMenuSetIndex = 1;
+        itsMenuSetIndex = (int)MenuSetType.HelpMenu;
         itsMenu.ShowMenu(itsMenuSetIndex);      // Helpメニュー表示
     }
 
@@ -248,7 +248,7 @@ public class GameMasterController : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
         itsStoryNote.SetActive(true);
         yield return null;
-        itsMenuSetIndex = 2;
+        itsMenuSetIndex = (int)MenuSetType.StoryMenu;
         itsMenu.ShowMenu(itsMenuSetIndex);      // story noteメニュー表示
     }
 
@@ -263,7 +263,7 @@ public class GameMasterController : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
         itsOtherSetting.OpenSetting();
         yield return null;
-        itsMenuSetIndex = 4;
+        itsMenuSetIndex = (int)MenuSetType.PrefsMenu;
         itsMenu.ShowMenu(itsMenuSetIndex);
     }
 
@@ -295,7 +295,7 @@ public class GameMasterController : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
         itsWinSizeSetting.OpenSetting();
         yield return null;
-        itsMenuSetIndex = 3;
+        itsMenuSetIndex = (int)MenuSetType.WinSizeMenu;
         itsMenu.ShowMenu(itsMenuSetIndex);
     }
 

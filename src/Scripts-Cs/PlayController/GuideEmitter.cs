@@ -12,7 +12,7 @@ using UnityEngine;
 public class GuideEmitter : MonoBehaviour {
 
     private readonly float  itsBeamRange = 110.0f;      // ビームの射程
-    private readonly int    itsTargetLayer = 1703936;   // 当たり判定レイヤー
+    private readonly int    itsTargetLayer = (1 << 17) | (1 << 19) | (1 << 20);   // 当たり判定レイヤー
 
     // ビーム関係
     private LineRenderer  itsRenderer;              // ビーム描画ライン

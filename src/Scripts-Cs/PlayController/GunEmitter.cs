@@ -16,7 +16,7 @@ public class GunEmitter : MonoBehaviour {
 
     private readonly float  itsBeamSize  = 0.05f;       // ビームのサイズ
     private readonly float  itsBeamRange = 90.0f;       // ビームの射程
-    private readonly int    itsTargetLayer = 655360;    // 当たり判定レイヤー
+    private readonly int    itsTargetLayer = (1 << 17) | (1 << 19);    // 当たり判定レイヤー
 
     // ビーム関係
     private LineRenderer  itsRenderer;              // ビーム描画ライン
