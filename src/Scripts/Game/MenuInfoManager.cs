@@ -41,7 +41,7 @@ public class MenuInfoManager : MonoBehaviour {
 
 			// ダークテキスト
 			theRect.x = 257;
-			itsSprite[i + 12] = Sprite.Create(itsBaseTexture, theRect, thePivot, thePixelSize, theExtrude, theMeshType);;
+			itsSprite[i + 12] = Sprite.Create(itsBaseTexture, theRect, thePivot, thePixelSize, theExtrude, theMeshType);
 		}
 
 		Transform theChild = transform.Find("MenuInfo");

@@ -53,7 +53,7 @@ public class HelpSpriteProvider : MonoBehaviour {
 	private void MakeHelpSprites() {
 
 		Vector2 thePivot = new Vector2(0.5f, 0.5f);
-		float theK = 100.0f;
+		float thePixelSize = 100.0f;
 		uint theExtrude = 0;
 		SpriteMeshType theMeshType = SpriteMeshType.FullRect;
 		Rect theRect = new Rect(1, 343, 680, 340);
@@ -66,7 +66,7 @@ public class HelpSpriteProvider : MonoBehaviour {
 
 		itsHelpSprite = new Sprite[4];
 
-		itsHelpSprite[3] = Sprite.Create(itsBaseTexture, theRect, thePivot, theK, theExtrude, theMeshType);
+		itsHelpSprite[3] = Sprite.Create(itsBaseTexture, theRect, thePivot, thePixelSize, theExtrude, theMeshType);
 
 		theRect.y = 1;
 
@@ -74,7 +74,7 @@ public class HelpSpriteProvider : MonoBehaviour {
 
 			theRect.x = 1 + 682 * i;
 
-			itsHelpSprite[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theK, theExtrude, theMeshType);
+			itsHelpSprite[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, thePixelSize, theExtrude, theMeshType);
 		}
 	}
 
@@ -82,7 +82,7 @@ public class HelpSpriteProvider : MonoBehaviour {
 	private void MakeGuideSprites() {
 
 		Vector2 thePivot = new Vector2(0.5f, 0.5f);
-		float theK = 100.0f;
+		float thePixelSize = 100.0f;
 		uint theExtrude = 0;
 		SpriteMeshType theMeshType = SpriteMeshType.FullRect;
 		Rect theRect = new Rect(1, 683, 680, 340);
@@ -99,7 +99,7 @@ public class HelpSpriteProvider : MonoBehaviour {
 
 			theRect.x = 1 + 682 * i;
 
-			itsGuideSprite[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theK, theExtrude, theMeshType);
+			itsGuideSprite[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, thePixelSize, theExtrude, theMeshType);
 		}
 	}
 
@@ -107,7 +107,7 @@ public class HelpSpriteProvider : MonoBehaviour {
 	private void MakeNoteSprites() {
 
 		Vector2 thePivot = new Vector2(0.5f, 0.5f);
-		float theK = 100.0f;
+		float thePixelSize = 100.0f;
 		uint theExtrude = 0;
 		SpriteMeshType theMeshType = SpriteMeshType.FullRect;
 		Rect theRect = new Rect(683, 343, 680, 340);
@@ -120,8 +120,8 @@ public class HelpSpriteProvider : MonoBehaviour {
 
 		itsNoteSprite = new Sprite[2];
 
-		itsNoteSprite[0] = Sprite.Create(itsBaseTexture, theRect, thePivot, theK, theExtrude, theMeshType);
+		itsNoteSprite[0] = Sprite.Create(itsBaseTexture, theRect, thePivot, thePixelSize, theExtrude, theMeshType);
 		theRect.x = 1365;
-		itsNoteSprite[1] = Sprite.Create(itsBaseTexture, theRect, thePivot, theK, theExtrude, theMeshType);
+		itsNoteSprite[1] = Sprite.Create(itsBaseTexture, theRect, thePivot, thePixelSize, theExtrude, theMeshType);
 	}
 }
